@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace PelviRel
+{
+	public class FormBase : Form
+	{
+	}
+}

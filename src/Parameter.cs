@@ -1,0 +1,7 @@
+namespace PelviRel
+{
+	public class Parameter
+	{
+		public static void Select() { }
+	}
+}

@@ -1,0 +1,7 @@
+namespace PelviRel
+{
+	public class SqlBaseUtility
+	{
+		public static bool Check() { return true; }
+	}
+}
