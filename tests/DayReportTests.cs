@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace PelviRel.Tests
+{
+	public class DayReportTests
+	{
+		// 2.03.2026 is a Monday
+		static Day D(int day, string code)
+		{
+			Day d = new Day(null, 2026, 3, day);
+			d.Decode(code);
+			return d;
+		}
+
+		// events as "E8:00" entry, "X16:00" exit, "B10:00" business exit; hours may pass 24 or go below 0
+		static List<Event> Events(int day, string[] events)
+		{
+			List<Event> list = new List<Event>();
+			foreach(string s in events)
+			{
+				string[] t = s.Substring(1).Split(':');
+				Event e = new Event(new DateTime(2026, 3, day).AddMinutes(int.Parse(t[0]) * 60 + int.Parse(t[1])));
+				e.mType = s[0] == 'E' ? Event.Type.Entry : s[0] == 'X' ? Event.Type.Exit : Event.Type.ExitBusiness;
+				e.mEmployeeId = 1;
+				list.Add(e);
+			}
+			return list;
+		}
+
+		static DayReport R(Employee emp, Day day, params string[] events)
+		{
+			DayReport r = new DayReport(emp, day, null);
+			r.mPeriods.AddRange(Period.Get(Events(day.mDay, events)));
+			r.Make();
+			return r;
+		}
+
+		static TimeSpan H(double hours) { return TimeSpan.FromHours(hours); }
+		static TimeSpan M(int minutes) { return TimeSpan.FromMinutes(minutes); }
+
+		const string Precise = "P1E03C01E0NN";	// 8:00-16:00, norm 8:00
+
+		[Fact]
+		public void PauseAllowanceBusinessAndMissingExit()
+		{
+			Employee emp = new Employee { mPause = 15 };
+			DayReport r = R(emp, D(3, Precise), "E8:00", "X12:00", "E12:30", "X16:30");
+			Assert.Equal(H(8.5), r.mPresence);
+			Assert.Equal(H(0.5), r.mPause);
+			Assert.Equal(H(8.25), r.mWork);
+			Assert.Equal(H(0.25), r.CountBalance());
+			Assert.Equal(H(0.5), r.mPeriods[1].mPause);
+			Assert.True(r.mPeriodsOk);
+
+			emp = new Employee();
+			r = R(emp, D(3, Precise), "E8:00", "B10:00", "E12:00", "X16:00");
+			Assert.Equal(H(2), r.mBusiness);
+			Assert.Equal(H(8), r.mWork);
+			emp.mExitBusiness = false;
+			r = R(emp, D(3, Precise), "E8:00", "B10:00", "E12:00", "X16:00");
+			Assert.Equal(H(2), r.mBusiness);
+			Assert.Equal(H(6), r.mWork);
+			Assert.Equal(H(8), r.mPresence);
+
+			r = R(emp, D(3, Precise), "E8:00");
+			Assert.False(r.mPeriodsOk);
+			Assert.Equal(H(0), r.mPresence);
+			Assert.Equal("brak", r.GetExit());
+			Assert.Equal("", R(emp, D(1, "")).GetExit());
+		}
+
+		[Fact]
+		public void LatenessAndTimeBeforeWork()
+		{
+			Employee emp = new Employee();
+			DayReport r = R(emp, D(3, Precise), "E8:20", "X16:00");
+			Assert.Equal(M(20), r.mComeLate);
+			r = R(emp, D(3, Precise), "E7:30", "X16:00");
+			Assert.Equal(H(0), r.mComeLate);
+			Assert.Equal(H(8.5), r.mPresence);
+			Assert.Equal(H(8), r.mWork);
+			Settings.mExtraHoursBeforeWork = true;
+			try { Assert.Equal(H(8.5), R(emp, D(3, Precise), "E7:30", "X16:00").mWork); }
+			finally { Settings.mExtraHoursBeforeWork = false; }
+			// a range day neither clips nor counts lateness
+			r = R(emp, D(3, "R1E03C01E0NN"), "E7:30", "X16:20");
+			Assert.Equal(H(0), r.mComeLate);
+			Assert.Equal(M(530), r.mWork);
+		}
+
+		[Fact]
+		public void AbsenceKinds()
+		{
+			Employee emp = new Employee();
+			Day day = D(3, "");
+			day.mType = Day.Type.Absence;
+			day.mAbsenceTime = 480;
+			day.mAbsence = new Absence { mNorm = true };
+			DayReport r = R(emp, day);
+			Assert.Equal(H(8), r.mNorm);
+			Assert.Equal(H(-8), r.CountBalance());
+			Assert.Equal("brak", r.GetEntry());
+			day.mAbsence = new Absence { mWork = true };
+			r = R(emp, day, "E8:00", "X12:00");
+			Assert.Equal(H(8), r.mWork);
+			Assert.Equal(H(0), r.CountBalance());
+			Settings.mWorkingInAbsence = true;
+			try { Assert.Equal(H(12), R(emp, day, "E8:00", "X12:00").mWork); }
+			finally { Settings.mWorkingInAbsence = false; }
+			day.mAbsence = new Absence();
+			r = R(emp, day, "E8:00", "X12:00");
+			Assert.Equal(H(0), r.mNorm);
+			Assert.Equal(H(0), r.mWork);
+			Assert.Equal(H(4), r.mPresence);
+		}
+
+		[Fact]
+		public void OvertimeKindsAndRight()
+		{
+			Employee emp = new Employee();
+			string[] ten = { "E8:00", "X18:00" };
+			Day basic = D(3, "P1E03C01E0B000N");
+			DayReport r = R(emp, basic, ten);
+			Assert.Equal(H(10), r.mWork);	// no right
+			emp.mExtraHour = 180;
+			Assert.Equal(H(10), R(emp, basic, ten).mWork);	// less than the employee's minimum
+			emp.mExtraHour = 60;
+			r = R(emp, basic, ten);
+			Assert.Equal(H(8), r.mWork);
+			Assert.Equal(H(2), r.mExtraHalf);
+			Assert.Equal(H(10), r.mWorkSum);
+			Assert.Equal(H(2), r.CountBalance());
+
+			r = R(emp, D(3, "P1E03C01E0E03CN"), ten);
+			Assert.Equal(H(1), r.mExtra);
+			Assert.Equal(H(9), r.mWork);
+			r = R(emp, D(3, "P1E03C01E0M03CN"), ten);
+			Assert.Equal(H(1), r.mMakeUp);
+
+			r = R(emp, D(7, ""), ten);
+			Assert.Equal(H(10), r.mExtra);
+			Assert.Equal(H(0), r.mWork);
+			Assert.Equal(H(0), r.mHoliday);
+			r = R(emp, D(3, "HP1E03C01E0NN"), ten);
+			Assert.Equal(H(10), r.mHoliday);
+			Assert.Equal(H(10), r.mWork);
+
+			r = R(emp, D(3, "P1E03C01E0NS03C"), "E8:00", "X16:00");
+			Assert.Equal(H(9), r.mWork);
+			Assert.Equal(H(1), r.mSpecial);
+		}
+
+		[Fact]
+		public void NightAndShift()
+		{
+			ShiftWork.Set("360:840|840:1320|1320:360");
+			Employee emp = new Employee();
+			DayReport r = R(emp, D(3, "N1E0NN"), "E-2:00", "X6:00", "E21:00", "X23:00");
+			Assert.Equal(H(9), r.mNight);
+			Assert.Equal(H(10), r.mWork);
+
+			r = R(emp, D(3, "SNN"), "E21:30", "X30:00");
+			Assert.Equal(new DateTime(2026, 3, 3, 22, 0, 0), r.mDayFrom);
+			Assert.Equal(new DateTime(2026, 3, 4, 6, 0, 0), r.mDayTo);
+			Assert.Equal(H(8), r.mNight);
+			Assert.Equal(H(8), r.mNorm);
+			Assert.Equal(H(0), R(emp, D(3, "SFNN")).mNorm);
+
+			DateTime f = new DateTime(2026, 3, 3, 8, 0, 0), t = f.AddHours(8);
+			Assert.Equal(0, r.GetType(f.AddHours(-1), t.AddHours(1), f, t));
+			Assert.Equal(1, r.GetType(f.AddHours(-9), f.AddHours(1), f, t));
+			Assert.Equal(2, r.GetType(f.AddHours(1), t.AddHours(-1), f, t));
+			Assert.Equal(3, r.GetType(f.AddHours(1), t.AddHours(1), f, t));
+			Assert.Equal(4, r.GetType(f.AddHours(-3), f.AddHours(-1), f, t));
+			Assert.Equal(5, r.GetType(t.AddHours(1), t.AddHours(3), f, t));
+		}
+
+		[Fact]
+		public void BalanceResetAndWeek()
+		{
+			Employee emp = new Employee();
+			DayReport.mLast = null;
+			DayReport thu = R(emp, D(5, Precise), "E8:00", "X17:00");
+			DayReport fri = new DayReport(emp, D(6, Precise), null);
+			fri.mPeriods.AddRange(Period.Get(Events(6, new[] { "E8:00", "X18:00" })));
+			fri.ResetBalance();
+			fri.Make();
+			DayReport mon = R(emp, D(9, Precise), "E8:00", "X16:00");
+			Assert.Equal(H(1), thu.mBalance);
+			Assert.Equal(H(2), fri.mBalance);
+			Assert.Equal(H(3), fri.mBalanceWeek);
+			Assert.Equal(H(2), mon.mBalance);
+			Assert.Equal(H(0), mon.mBalanceWeek);
+			Assert.Same(mon, DayReport.mLast);
+		}
+
+		[Fact]
+		public void EquivalentMonth()
+		{
+			Employee emp = new Employee();
+			DayReport.mLast = null;
+			DayReport.mPlanEquivalent = H(16);
+			DayReport a = new DayReport(emp, D(3, "E1E03C01E0"), null);
+			a.mPeriods.AddRange(Period.Get(Events(3, new[] { "E8:00", "X18:00" })));
+			a.MakeEquivalent();
+			DayReport b = new DayReport(emp, D(4, "E1E03C01E0"), null);
+			b.mPeriods.AddRange(Period.Get(Events(4, new[] { "E8:00", "X16:00" })));
+			b.MakeEquivalent();
+			Assert.Equal(new DateTime(2026, 3, 3, 8, 0, 0), a.mDayFrom);
+			Assert.Equal(H(-6), a.mBalance);
+			Assert.Equal(H(2), b.mBalance);
+		}
+	}
+}
