@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace PelviRel
@@ -13,6 +15,7 @@ namespace PelviRel
 		public int mSize = 0;
 		public bool mVisible = true;
 		public int mIndex = 0;
+		public SortType mSortType = SortType.None;
 	}
 
 	public class DataViewCell
@@ -22,8 +25,9 @@ namespace PelviRel
 		public object mTag = null;
 		public DataViewRow mRow = null;
 		public DataViewColumn mColumn = null;
+		public Color mBackColor = mColor;
 
-		public void SetColor(Color color) { }
+		public void SetColor(Color color) { mBackColor = color; }
 	}
 
 	public class DataViewRow
@@ -33,11 +37,15 @@ namespace PelviRel
 		public bool mUnderline = false;
 
 		public DataViewRow(object tag) { mTag = tag; }
-		public void Add(string text) { }
-		public void Add(string text, Color color) { }
-		public void Add(string text, Color color, object tag) { }
+		public void Add(string text) { Add(text, DataViewCell.mColor, null); }
+		public void Add(string text, Color color) { Add(text, color, null); }
+		public void Add(string text, Color color, object tag)
+		{
+			mCells.Add(new DataViewCell { mText = text, mBackColor = color, mTag = tag, mRow = this });
+		}
 	}
 
+	// Tabela na siatce DataGridView: wiersze z mRows (sortowane tutaj), wiersz podsumowania zawsze ostatni
 	public class ControlDataView : UserControl
 	{
 		public int mHeadSize = 20;
@@ -52,14 +60,197 @@ namespace PelviRel
 		public List<DataViewRow> mRows = new List<DataViewRow>();
 		public DataViewRow mRowSummary = null;
 
-		public void Clear() { }
-		public void ClearData() { }
-		public void AddColumn(string title, int size, DataType dataType, SortType sortType, int group, bool sizable, bool edit, bool wrap, Align align) { }
-		public void AddColumn(string title, int size, DataType dataType, SortType sortType, int group, bool sizable, bool edit, bool wrap, Align align, Align alignHead) { }
-		public void AddRow(DataViewRow row) { }
-		public void SetRowSummary(DataViewRow row) { }
-		public void SortRows() { }
-		public void UpdateData() { }
-		public void UpdateColumnsSize() { }
+		private DataGridView mGrid = new DataGridView();
+		private int mSortColumn = 0;
+		private bool mSortDown = false;
+
+		public ControlDataView()
+		{
+			mGrid.Dock = DockStyle.Fill;
+			mGrid.BorderStyle = BorderStyle.None;
+			mGrid.BackgroundColor = SystemColors.Window;
+			mGrid.ReadOnly = true;
+			mGrid.AllowUserToAddRows = false;
+			mGrid.AllowUserToDeleteRows = false;
+			mGrid.AllowUserToResizeRows = false;
+			mGrid.RowHeadersVisible = false;
+			mGrid.RowHeadersWidth = 12;
+			mGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+			mGrid.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
+			mGrid.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
+			mGrid.ColumnHeaderMouseClick += GridColumnHeaderClick;
+			mGrid.RowHeaderMouseClick += (s, e) => SelectCells(mSelRows, mGrid.Rows[e.RowIndex].Cells.Cast<DataGridViewCell>());
+			mGrid.ColumnWidthChanged += (s, e) => { if (e.Column.Index < mColumns.Count) mColumns[e.Column.Index].mSize = e.Column.Width; };
+			mGrid.SelectionChanged += (s, e) => { if (!mSelCell && !mSelColumn && !mSelRows) mGrid.ClearSelection(); };
+			mGrid.RowPostPaint += GridRowPostPaint;
+			Controls.Add(mGrid);
+		}
+
+		public void Clear()
+		{
+			ClearData();
+			mColumns.Clear();
+			mGrid.Columns.Clear();
+		}
+
+		public void ClearData()
+		{
+			mRows.Clear();
+			mRowSummary = null;
+			mGrid.Rows.Clear();
+		}
+
+		public void AddColumn(string title, int size, DataType dataType, SortType sortType, int group, bool sizable, bool edit, bool wrap, Align align)
+		{
+			AddColumn(title, size, dataType, sortType, group, sizable, edit, wrap, align, align);
+		}
+
+		// Typ danych, grupa, edycja i zawijanie nie są używane; "sizable" pozwala zmieniać szerokość kolumny
+		public void AddColumn(string title, int size, DataType dataType, SortType sortType, int group, bool sizable, bool edit, bool wrap, Align align, Align alignHead)
+		{
+			mColumns.Add(new DataViewColumn { mSize = size, mIndex = mColumns.Count, mSortType = sortType });
+			DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
+			column.HeaderText = title;
+			column.Width = Math.Max(size, column.MinimumWidth);
+			column.SortMode = sortType == SortType.None ? DataGridViewColumnSortMode.NotSortable : DataGridViewColumnSortMode.Programmatic;
+			column.Resizable = sizable ? DataGridViewTriState.True : DataGridViewTriState.False;
+			column.DefaultCellStyle.Alignment = ToAlignment(align);
+			column.HeaderCell.Style.Alignment = ToAlignment(alignHead);
+			mGrid.Columns.Add(column);
+		}
+
+		public void AddRow(DataViewRow row)
+		{
+			SetColumns(row);
+			mRows.Add(row);
+		}
+
+		public void SetRowSummary(DataViewRow row)
+		{
+			SetColumns(row);
+			mRowSummary = row;
+		}
+
+		// Sortowanie wierszy według bieżącej kolumny (na początku pierwszej)
+		public void SortRows()
+		{
+			if (mSortColumn >= mColumns.Count || mColumns[mSortColumn].mSortType == SortType.None) return;
+			Func<DataViewRow, object> key = row => GetSortKey(row, mSortColumn, mColumns[mSortColumn].mSortType);
+			List<DataViewRow> rows = (mSortDown ? mRows.OrderByDescending(key) : mRows.OrderBy(key)).ToList();
+			mRows.Clear();
+			mRows.AddRange(rows);
+			foreach (DataGridViewColumn column in mGrid.Columns)
+				column.HeaderCell.SortGlyphDirection = column.Index != mSortColumn ? SortOrder.None : mSortDown ? SortOrder.Descending : SortOrder.Ascending;
+		}
+
+		// Wyświetlenie dodanych wierszy
+		public void UpdateData()
+		{
+			mGrid.ColumnHeadersHeight = mHeadSize;
+			mGrid.RowTemplate.Height = mRowSize;
+			mGrid.SelectionMode = mSelCell ? DataGridViewSelectionMode.CellSelect : mSelColumn ? DataGridViewSelectionMode.FullColumnSelect : DataGridViewSelectionMode.FullRowSelect;
+			mGrid.MultiSelect = mSelCells || mSelColumns || mSelRows;
+			mGrid.RowHeadersVisible = mSelCell && mSelRows;
+			UpdateColumnsSize();
+			mGrid.Rows.Clear();
+			foreach (DataViewRow row in mRows)
+				ShowRow(row);
+			if (mRowSummary != null)
+				ShowRow(mRowSummary);
+			mGrid.ClearSelection();
+		}
+
+		public void UpdateColumnsSize()
+		{
+			for (int i = 0; i < mColumns.Count; i++)
+			{
+				DataGridViewColumn column = mGrid.Columns[i];
+				column.Width = Math.Max(mColumns[i].mSize, column.MinimumWidth);
+				column.Visible = mColumns[i].mVisible;
+				column.Frozen = i < mColFreeze;
+			}
+		}
+
+		protected override void OnContextMenuStripChanged(EventArgs e)
+		{
+			base.OnContextMenuStripChanged(e);
+			mGrid.ContextMenuStrip = ContextMenuStrip;
+		}
+
+		private void SetColumns(DataViewRow row)
+		{
+			for (int i = 0; i < row.mCells.Count && i < mColumns.Count; i++)
+				row.mCells[i].mColumn = mColumns[i];
+		}
+
+		private void ShowRow(DataViewRow row)
+		{
+			DataGridViewRow grid = new DataGridViewRow();
+			grid.CreateCells(mGrid);
+			grid.Height = mRowSize;
+			grid.Tag = row;
+			for (int i = 0; i < row.mCells.Count && i < grid.Cells.Count; i++)
+			{
+				grid.Cells[i].Value = row.mCells[i].mText;
+				grid.Cells[i].Style.BackColor = row.mCells[i].mBackColor;
+			}
+			mGrid.Rows.Add(grid);
+		}
+
+		private void GridColumnHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (mColumns[e.ColumnIndex].mSortType != SortType.None)
+			{
+				mSortDown = e.ColumnIndex == mSortColumn && !mSortDown;
+				mSortColumn = e.ColumnIndex;
+				SortRows();
+				UpdateData();
+			}
+			if (mSelCell && mSelColumn)
+				SelectCells(mSelColumns, mGrid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[e.ColumnIndex]));
+		}
+
+		// Zaznaczenie kolumny lub wiersza; z Ctrl dodanie do zaznaczenia, jeżeli można zaznaczyć kilka
+		private void SelectCells(bool many, IEnumerable<DataGridViewCell> cells)
+		{
+			if (!many || ModifierKeys != Keys.Control)
+				mGrid.ClearSelection();
+			foreach (DataGridViewCell cell in cells)
+				cell.Selected = true;
+		}
+
+		private void GridRowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+		{
+			DataViewRow row = mGrid.Rows[e.RowIndex].Tag as DataViewRow;
+			if (row != null && row.mUnderline)
+				e.Graphics.DrawLine(Pens.Black, e.RowBounds.Left, e.RowBounds.Bottom - 1, e.RowBounds.Right, e.RowBounds.Bottom - 1);
+		}
+
+		// Klucz sortowania: tekst, liczba, czas "h:mm" ze znakiem albo liczba z etykiety pierwszej komórki
+		private static object GetSortKey(DataViewRow row, int column, SortType type)
+		{
+			string text = column < row.mCells.Count ? row.mCells[column].mText.Trim() : "";
+			switch (type)
+			{
+				case SortType.Number:
+					double number;
+					return double.TryParse(text, out number) ? number : double.MinValue;
+				case SortType.Time:
+					string[] parts = text.Split(':');
+					int hours, minutes;
+					if (parts.Length < 2 || !int.TryParse(parts[0], out hours) || !int.TryParse(parts[1], out minutes))
+						return int.MinValue;
+					return hours * 60 + (text.StartsWith("-") ? -minutes : minutes);
+				case SortType.TagInt:
+					return row.mCells.Count > 0 && row.mCells[0].mTag is int ? (int)row.mCells[0].mTag : int.MinValue;
+			}
+			return text;
+		}
+
+		private static DataGridViewContentAlignment ToAlignment(Align align)
+		{
+			if (align == Align.Left) return DataGridViewContentAlignment.MiddleLeft;
+			return align == Align.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleRight;
+		}
 	}
 }

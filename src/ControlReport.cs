@@ -97,10 +97,6 @@ namespace PelviRel
         cDataView.AddColumn("100%"        , 39, DataType.Text, SortType.Time  , 1, true, false, false, Align.Center);
         cDataView.AddColumn("Noce"        , 39, DataType.Text, SortType.Time  , 1, true, false, false, Align.Center);
         cDataView.AddColumn("Bilans"      , 58, DataType.Time, SortType.Time  , 1, true, false, false, Align.Center);
-        cDataView.mColumns[13].mVisible = false;
-        cDataView.mColumns[14].mVisible = false;
-        cDataView.mColumns[16].mVisible = false;
-        cDataView.mColumns[17].mVisible = false;
       }
       else
       {
@@ -127,8 +123,8 @@ namespace PelviRel
         {
           case "Details":
             item.Get(ref mDetails);
-            // Only the menu item's check mark follows the loaded value here.
-            menuItemDetails.Checked = mDetails;
+            // The checkbox's handler passes the loaded value on to the menu item's check mark.
+            checkBoxDetails.Checked = mDetails;
             break;
           case "Template":
             item.Get(ref mTemplateActive);
@@ -358,7 +354,7 @@ namespace PelviRel
 
     private void checkBoxDetails_CheckedChanged(object sender, EventArgs e)
     {
-      mDetails = checkBoxDetails.Checked;
+      mDetails = menuItemDetails.Checked = checkBoxDetails.Checked;
       // Rebuilds from the report already computed, without reloading events; nothing is drawn if
       // no report has been shown yet.
       if (cDataView.mRows.Count > 0)
@@ -470,9 +466,8 @@ namespace PelviRel
       // 
       // menuItemDetails
       // 
-      this.menuItemDetails.Checked = true;
       this.menuItemDetails.CheckOnClick = true;
-      this.menuItemDetails.CheckState = System.Windows.Forms.CheckState.Checked;
+      this.menuItemDetails.CheckedChanged += (s, e) => checkBoxDetails.Checked = menuItemDetails.Checked;
       this.menuItemDetails.Name = "menuItemDetails";
       this.menuItemDetails.Size = new System.Drawing.Size(167, 22);
       this.menuItemDetails.Text = "Pokaż szczegóły";
