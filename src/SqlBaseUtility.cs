@@ -1,7 +1,31 @@
+using System;
+using System.Windows.Forms;
+
 namespace PelviRel
 {
 	public class SqlBaseUtility
 	{
-		public static bool Check() { return true; }
+		// Porównuje wersję bazy (wiersz BaseVersion tabeli Parameters) z wymaganą Settings.mBaseVersion.
+		public static bool Check()
+		{
+			string version = "";
+			if (SqlBase.Select("Parameters", new string[] { "Name", "Value" }))
+			{
+				while (SqlBase.Read())
+					if (SqlBase.GetString(1) == "BaseVersion")
+						version = SqlBase.GetString(2);
+				SqlBase.CloseSelect();
+			}
+
+			Version current;
+			if (Version.TryParse(version, out current) && current >= new Version(Settings.mBaseVersion))
+				return true;
+
+			MessageBox.Show(Settings.mFormMain, "Wersja bazy danych (" + (version != "" ? version : "brak") + ") jest starsza niż wymagana przez program (" +
+				Settings.mBaseVersion + ").\nZaktualizuj bazę danych.", Settings.mName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			Settings.mFormMain.SetCloseSilent();
+			Settings.mFormMain.Close();
+			return false;
+		}
 	}
 }
