@@ -28,7 +28,7 @@ namespace PelviRel.Tests
 		public void InsertedEmployeeIsListedAndPasswordUpdated()
 		{
 			string folder = TestSetup.NewBase();
-			NewEmployee jan = new NewEmployee { mName = "Jan", mSurname = "Kowalski", mNumber = "007", mPause = 30, mExitBusiness = false };
+			NewEmployee jan = new NewEmployee { mName = "Jan", mSurname = "Kowalski", mNumber = "007", mPause = 30 };
 			jan.mLeaveDays.SetData("24:26");
 			jan.Add(mFields, null);
 			Assert.NotEqual(0, jan.mId);
@@ -39,7 +39,7 @@ namespace PelviRel.Tests
 			Assert.Equal("007", read.mNumber);
 			Assert.Equal(30, read.mPause);
 			Assert.Equal(-1, read.mExtraHour);
-			Assert.False(read.mExitBusiness);
+			Assert.True(read.mExitBusiness);
 			Assert.Equal(26, read.mLeaveDays.GetCount(2024));
 
 			read.mPassword = "abc";
@@ -150,6 +150,21 @@ namespace PelviRel.Tests
 			Parameter.Set("BaseVersion", "1.100");
 			Assert.True(SqlBaseUtility.Check());
 
+			Parameter.Set("BaseVersion", "1.9");
+			FormMain main = Settings.mFormMain;
+			Timer timer = new Timer { Interval = 200 };
+			timer.Tick += (s, e) => Application.OpenForms[Application.OpenForms.Count - 1].Close();
+			try
+			{
+				new FormMain();
+				timer.Start();
+				Assert.False(SqlBaseUtility.Check());
+			}
+			finally
+			{
+				timer.Stop();
+				Settings.mFormMain = FormMain.mInstance = main;
+			}
 		}
 	}
 }
