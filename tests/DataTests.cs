@@ -91,6 +91,26 @@ namespace PelviRel.Tests
 		}
 
 		[Fact]
+		public void PlanIsReadBackByMonth()
+		{
+			TestSetup.NewBase();
+			NewEmployee jan = new NewEmployee();
+			jan.Add(mFields, null);
+			Plan plan = new Plan(jan, 2026, 2);
+			plan.mDays[27].Decode("P1E03C01E0B03CR01E");
+			plan.SetEquivalent(10);
+			Assert.NotEqual(0, plan.mId);
+
+			jan.mPlans.Clear();
+			Plan read = jan.GetPlan(2026, 2);
+			Assert.Equal(plan.mId, read.mId);
+			Assert.Equal("P1E03C01E0B03CR01E", read.mDays[27].mDayCode);
+			Assert.Equal(Day.Type.Free, read.mDays[26].mType);
+			Assert.Equal(new TimeSpan(10, 0, 0), read.mEquiavlentTime);
+			Assert.Equal(0, jan.GetPlan(2026, 3).mId);
+		}
+
+		[Fact]
 		public void EventIsReadBackCorrected()
 		{
 			TestSetup.NewBase();
