@@ -76,5 +76,30 @@ namespace PelviRel.Tests
 			view.UpdateColumnsSize();
 			Assert.Equal(60, grid.Columns[0].Width);
 		}
+
+		[Fact]
+		public void ReportShowsAllColumnsAndOneDetailsFlag()
+		{
+			DataStream stream = new DataStream();
+			stream.AddGroup("Report");
+			stream.AddData("Details", true);
+			stream.EndGroup();
+			ControlReport.mData = (DataStreamGroup)stream.mRoot.mItems[0];
+			new FormMain();
+			ControlReport report = new ControlReport();
+			Expert.mModuleRCP = true;
+			try { report.ShowModule(); }
+			finally { Expert.mModuleRCP = false; }
+			ControlDataView view = (ControlDataView)report.Controls["cDataView"];
+			Assert.Equal(14, view.mColumns.Count(column => column.mVisible));
+			CheckBox box = (CheckBox)report.Controls["checkBoxDetails"];
+			ToolStripMenuItem item = (ToolStripMenuItem)view.ContextMenuStrip.Items["menuItemDetails"];
+			Assert.True(box.Checked && item.Checked);
+			item.PerformClick();
+			Assert.False(box.Checked);
+			stream = new DataStream();
+			report.SaveData(stream);
+			Assert.Equal("0", ((DataStreamGroup)stream.mRoot.mItems[0]).mItems[0].GetString(0));
+		}
 	}
 }
