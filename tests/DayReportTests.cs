@@ -43,6 +43,58 @@ namespace PelviRel.Tests
 		const string Precise = "P1E03C01E0NN";	// 8:00-16:00, norm 8:00
 
 		[Fact]
+		public void ReportJob()
+		{
+			TestSetup.NewBase();
+			Employee emp = new Employee { mId = 7 };
+			Plan plan = new Plan(emp, 2025, 3);
+			plan.mDays[4].Decode("P1E03C01E0B000N");	// Wed 5.03.2025
+			plan.mDays[5].Decode(Precise);
+			plan.mDays[6].Decode("SNN");
+			plan.Update();
+			foreach(string s in new[] { "3 E8:00", "3 X17:00", "5 E8:20", "5 X12:00", "5 E12:30", "5 X18:00", "7 E22:00", "8 X6:00" })
+			{
+				string[] t = s.Split(' ', ':');
+				DateTime time = new DateTime(2025, 3, int.Parse(t[0]), int.Parse(t[1].Substring(1)), int.Parse(t[2]), 0);
+				Event e = new Event { mDateTime = time, mDateTimeOriginal = time, mEmployeeId = 7 };
+				e.mType = e.mTypeOriginal = t[1][0] == 'E' ? Event.Type.Entry : Event.Type.Exit;
+				e.Insert();
+			}
+
+			ShiftWork.Set();
+			emp = new Employee { mId = 7, mPause = 15, mExtraHour = 60 };
+			DateTime from = new DateTime(2025, 3, 5), to = new DateTime(2025, 3, 7, 23, 59, 59);
+			Event.Select(from, to.AddDays(1));
+			emp.MakeReport(from, to);
+
+			Assert.Equal(3, emp.mReport.Count);
+			DayReport wed = emp.mReport[0], thu = emp.mReport[1], fri = emp.mReport[2];
+			Assert.Equal(" śro", wed.GetDayOfWeek());
+			Assert.Equal(3, wed.mPeriods.Count);
+			Assert.Equal("8:20", wed.GetEntry());
+			Assert.Equal("18:00", wed.GetExit());
+			Assert.Equal("9:40", wed.GetPresence());
+			Assert.Equal("8:00", wed.GetWork());
+			Assert.Equal("0:30", wed.GetPause());
+			Assert.Equal("0:20", wed.GetComeLate());
+			Assert.Equal("1:25", wed.GetExtraHalf());
+			Assert.Equal("brak", thu.GetEntry());
+			Assert.Equal("8:00", thu.GetPlanNorm());
+			Assert.Equal("-6:35", thu.GetBalance());
+			Assert.Equal("22:00", fri.GetEntry());
+			Assert.Equal("8:00", fri.GetNight());
+			Assert.Equal(new DateTime(2025, 3, 7, 22, 0, 0), fri.mDayFrom);
+
+			Report sum = emp.mSummary;
+			Assert.Equal("17:40", sum.GetPresence());
+			Assert.Equal("16:00", sum.GetWork());
+			Assert.Equal("0:20", sum.GetComeLate());
+			Assert.Equal("8:00", sum.GetNight());
+			Assert.Equal("-6:35", sum.GetBalance());
+			Assert.Equal(fri.mBalance, sum.mBalance);
+		}
+
+		[Fact]
 		public void PauseAllowanceBusinessAndMissingExit()
 		{
 			Employee emp = new Employee { mPause = 15 };
