@@ -98,6 +98,9 @@ namespace PelviRel
                 Module.Hide();
                 Module.Set();
                 Module.Select("Report");
+                // "Zainstaluj" zamyka program po zamknięciu okna aktualizacji
+                if (FormMain.IsUpdate() && new FormUpdate(Parameter.mVersion).ShowDialog(FormMain.mInstance) == DialogResult.OK)
+                    Settings.mFormMain.Close();
             }
             else
             {

@@ -107,7 +107,7 @@ namespace PelviRel {
 			mWebClient = new WebClient();
 			mWebClient.DownloadFileCompleted += new AsyncCompletedEventHandler(DownloadFileCompleted);
 			mWebClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(DownloadProgressChanged);
-			mWebClient.DownloadFileAsync(new Uri("http://updates.example/updates/" + mFile), Settings.mUpdate);
+			mWebClient.DownloadFileAsync(new Uri("http://updates.example/updates/" + mFile), Utility.mUpdate);
 		}
 
 		private void DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
@@ -120,7 +120,7 @@ namespace PelviRel {
 			mWebClient.Dispose();
 
 			if (e.Cancelled || e.Error != null) {
-				if (e.Error != null)
+				if (e.Error != null && !e.Cancelled)
 					MessageBox.Show(e.Error.Message, "Aktualizacja programu", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
 				Utility.DeleteUpdate();
@@ -144,8 +144,7 @@ namespace PelviRel {
 
 		private void buttonInstallationYes_Click(object sender, EventArgs e)
 		{
-			Close();
-			Settings.mFormMain.Close();
+			DialogResult = DialogResult.OK;
 		}
 
 		private void buttonInstallationNo_Click(object sender, EventArgs e)
