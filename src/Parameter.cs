@@ -10,6 +10,7 @@ namespace PelviRel
 		private static string mTable = "Parameters";
 		private static string[] mFields = new string[] { "Name", "Value" };
 
+		public static string mBaseVersion = "";
 		public static string mVersion = "";
 		public static string mTrialStart = "";
 
@@ -46,6 +47,7 @@ namespace PelviRel
 		{
 			switch (name)
 			{
+			case "BaseVersion": mBaseVersion = value; break;
 			case "Version": mVersion = value; break;
 			case "TrialStart": mTrialStart = value; break;
 			case "PauseMax": Settings.mPauseMax = Helper.ParseInt(value, Settings.mPauseMax); break;

@@ -5,18 +5,10 @@ namespace PelviRel
 {
 	public class SqlBaseUtility
 	{
-		// Porównuje wersję bazy (wiersz BaseVersion tabeli Parameters) z wymaganą Settings.mBaseVersion.
+		// Porównuje wersję bazy (wiersz BaseVersion, wczytany przez Parameter.Select) z wymaganą Settings.mBaseVersion.
 		public static bool Check()
 		{
-			string version = "";
-			if (SqlBase.Select("Parameters", new string[] { "Name", "Value" }))
-			{
-				while (SqlBase.Read())
-					if (SqlBase.GetString(1) == "BaseVersion")
-						version = SqlBase.GetString(2);
-				SqlBase.CloseSelect();
-			}
-
+			string version = Parameter.mBaseVersion;
 			Version current;
 			if (Version.TryParse(version, out current) && current >= new Version(Settings.mBaseVersion))
 				return true;

@@ -166,6 +166,7 @@ namespace PelviRel.Tests
 		public void OlderBaseVersionStopsProgram()
 		{
 			TestSetup.NewBase();
+			Parameter.Select();
 			Assert.True(SqlBaseUtility.Check());
 			Parameter.Set("BaseVersion", "1.100");
 			Assert.True(SqlBaseUtility.Check());
