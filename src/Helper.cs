@@ -67,7 +67,7 @@ namespace PelviRel
 
 		public static int ParseInt(string text, int value) { int result; return int.TryParse(text, out result) ? result : value; }
 
-		// Skrót MD5 (małe litery szesnastkowe), tak jak porównuje go Employee.Login.
+		// Skrót MD5 hasła (małe litery szesnastkowe), z którym Employee.Login porównuje mPassword.
 		public static string ConvertPassword(string text)
 		{
 			string result = "";
