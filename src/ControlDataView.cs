@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace PelviRel
@@ -41,7 +40,12 @@ namespace PelviRel
 		public void Add(string text, Color color) { Add(text, color, null); }
 		public void Add(string text, Color color, object tag)
 		{
-			mCells.Add(new DataViewCell { mText = text, mBackColor = color, mTag = tag, mRow = this });
+			DataViewCell cell = new DataViewCell();
+			cell.mText = text;
+			cell.mBackColor = color;
+			cell.mTag = tag;
+			cell.mRow = this;
+			mCells.Add(cell);
 		}
 	}
 
@@ -78,11 +82,11 @@ namespace PelviRel
 			mGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
 			mGrid.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
 			mGrid.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
-			mGrid.ColumnHeaderMouseClick += GridColumnHeaderClick;
-			mGrid.RowHeaderMouseClick += (s, e) => SelectCells(mSelRows, mGrid.Rows[e.RowIndex].Cells.Cast<DataGridViewCell>());
-			mGrid.ColumnWidthChanged += (s, e) => { if (e.Column.Index < mColumns.Count) mColumns[e.Column.Index].mSize = e.Column.Width; };
-			mGrid.SelectionChanged += (s, e) => { if (!mSelCell && !mSelColumn && !mSelRows) mGrid.ClearSelection(); };
-			mGrid.RowPostPaint += GridRowPostPaint;
+			mGrid.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(GridColumnHeaderClick);
+			mGrid.RowHeaderMouseClick += new DataGridViewCellMouseEventHandler(GridRowHeaderClick);
+			mGrid.ColumnWidthChanged += new DataGridViewColumnEventHandler(GridColumnWidthChanged);
+			mGrid.SelectionChanged += new EventHandler(GridSelectionChanged);
+			mGrid.RowPostPaint += new DataGridViewRowPostPaintEventHandler(GridRowPostPaint);
 			Controls.Add(mGrid);
 		}
 
@@ -108,7 +112,11 @@ namespace PelviRel
 		// Typ danych, grupa, edycja i zawijanie nie są używane; "sizable" pozwala zmieniać szerokość kolumny
 		public void AddColumn(string title, int size, DataType dataType, SortType sortType, int group, bool sizable, bool edit, bool wrap, Align align, Align alignHead)
 		{
-			mColumns.Add(new DataViewColumn { mSize = size, mIndex = mColumns.Count, mSortType = sortType });
+			DataViewColumn item = new DataViewColumn();
+			item.mSize = size;
+			item.mIndex = mColumns.Count;
+			item.mSortType = sortType;
+			mColumns.Add(item);
 			DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
 			column.HeaderText = title;
 			column.Width = Math.Max(size, column.MinimumWidth);
@@ -135,10 +143,7 @@ namespace PelviRel
 		public void SortRows()
 		{
 			if (mSortColumn >= mColumns.Count || mColumns[mSortColumn].mSortType == SortType.None) return;
-			Func<DataViewRow, object> key = row => GetSortKey(row, mSortColumn, mColumns[mSortColumn].mSortType);
-			List<DataViewRow> rows = (mSortDown ? mRows.OrderByDescending(key) : mRows.OrderBy(key)).ToList();
-			mRows.Clear();
-			mRows.AddRange(rows);
+			mRows.Sort(new DataViewRowSort(mRows, mSortColumn, mColumns[mSortColumn].mSortType, mSortDown));
 			foreach (DataGridViewColumn column in mGrid.Columns)
 				column.HeaderCell.SortGlyphDirection = column.Index != mSortColumn ? SortOrder.None : mSortDown ? SortOrder.Descending : SortOrder.Ascending;
 		}
@@ -207,7 +212,32 @@ namespace PelviRel
 				UpdateData();
 			}
 			if (mSelCell && mSelColumn)
-				SelectCells(mSelColumns, mGrid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[e.ColumnIndex]));
+			{
+				List<DataGridViewCell> cells = new List<DataGridViewCell>();
+				foreach (DataGridViewRow row in mGrid.Rows)
+					cells.Add(row.Cells[e.ColumnIndex]);
+				SelectCells(mSelColumns, cells);
+			}
+		}
+
+		private void GridRowHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			List<DataGridViewCell> cells = new List<DataGridViewCell>();
+			foreach (DataGridViewCell cell in mGrid.Rows[e.RowIndex].Cells)
+				cells.Add(cell);
+			SelectCells(mSelRows, cells);
+		}
+
+		private void GridColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
+		{
+			if (e.Column.Index < mColumns.Count)
+				mColumns[e.Column.Index].mSize = e.Column.Width;
+		}
+
+		private void GridSelectionChanged(object sender, EventArgs e)
+		{
+			if (!mSelCell && !mSelColumn && !mSelRows)
+				mGrid.ClearSelection();
 		}
 
 		// Zaznaczenie kolumny lub wiersza; z Ctrl dodanie do zaznaczenia, jeżeli można zaznaczyć kilka
@@ -227,7 +257,7 @@ namespace PelviRel
 		}
 
 		// Klucz sortowania: tekst, liczba, czas "h:mm" ze znakiem albo liczba z etykiety pierwszej komórki
-		private static object GetSortKey(DataViewRow row, int column, SortType type)
+		internal static object GetSortKey(DataViewRow row, int column, SortType type)
 		{
 			string text = column < row.mCells.Count ? row.mCells[column].mText.Trim() : "";
 			switch (type)
@@ -251,6 +281,32 @@ namespace PelviRel
 		{
 			if (align == Align.Left) return DataGridViewContentAlignment.MiddleLeft;
 			return align == Align.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleRight;
+		}
+	}
+
+	// Porównanie wierszy według klucza kolumny; przy równych kluczach zostaje kolejność dodania
+	public class DataViewRowSort : IComparer<DataViewRow>
+	{
+		private Dictionary<DataViewRow, int> mOrder = new Dictionary<DataViewRow, int>();
+		private int mColumn;
+		private SortType mType;
+		private bool mDown;
+
+		public DataViewRowSort(List<DataViewRow> rows, int column, SortType type, bool down)
+		{
+			for (int i = 0; i < rows.Count; i++)
+				mOrder[rows[i]] = i;
+			mColumn = column;
+			mType = type;
+			mDown = down;
+		}
+
+		public int Compare(DataViewRow x, DataViewRow y)
+		{
+			int comp = Comparer<object>.Default.Compare(ControlDataView.GetSortKey(x, mColumn, mType), ControlDataView.GetSortKey(y, mColumn, mType));
+			if (comp != 0)
+				return mDown ? -comp : comp;
+			return mOrder[x].CompareTo(mOrder[y]);
 		}
 	}
 }

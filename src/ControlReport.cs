@@ -361,6 +361,11 @@ namespace PelviRel
         ShowReport();
     }
 
+    private void menuItemDetails_CheckedChanged(object sender, EventArgs e)
+    {
+      checkBoxDetails.Checked = menuItemDetails.Checked;
+    }
+
 #region Component Designer generated code
 
     /// <summary>
@@ -467,7 +472,7 @@ namespace PelviRel
       // menuItemDetails
       // 
       this.menuItemDetails.CheckOnClick = true;
-      this.menuItemDetails.CheckedChanged += (s, e) => checkBoxDetails.Checked = menuItemDetails.Checked;
+      this.menuItemDetails.CheckedChanged += new System.EventHandler(this.menuItemDetails_CheckedChanged);
       this.menuItemDetails.Name = "menuItemDetails";
       this.menuItemDetails.Size = new System.Drawing.Size(167, 22);
       this.menuItemDetails.Text = "Pokaż szczegóły";

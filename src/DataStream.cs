@@ -99,8 +99,9 @@ namespace PelviRel
 			StringBuilder text = new StringBuilder();
 			Write(text, mRoot, "");
 			try { File.WriteAllText(path, text.ToString(), Encoding.UTF8); }
-			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+			catch (Exception e)
 			{
+				if (!(e is IOException) && !(e is UnauthorizedAccessException)) throw;
 				MessageBox.Show("Nie można zapisać pliku " + name + ":\n" + e.Message, Settings.mName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}

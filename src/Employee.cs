@@ -209,9 +209,17 @@ namespace PelviRel
                 mSummary.AddBalance(DayReport.mLast.mBalance);
         }
 
+        static System.Security.Cryptography.MD5 mCrypt = System.Security.Cryptography.MD5.Create();
+
         public bool Login(string text)
         {
-            if (mPassword != Helper.ConvertPassword(text) && !Helper.CheckPassword(text)) return false;
+            {
+                string result = "";
+                byte[] md5 = mCrypt.ComputeHash(System.Text.Encoding.Default.GetBytes(text));
+                for (int i = 0; i < md5.Length; i++)
+                    result += md5[i].ToString("x2");
+                if (mPassword != result && !Helper.CheckPassword(text)) return false;
+            }
 
             mLoged = this;
 

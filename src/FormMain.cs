@@ -74,10 +74,21 @@ namespace PelviRel
 		{
 			foreach (ControlModule module in Module.mList)
 			{
-				string name = module.mName;
-				AddButton(module.mTitle).Click += delegate { Module.Select(name); };
+				Button button = AddButton(module.mTitle);
+				button.Tag = module.mName;
+				button.Click += new EventHandler(buttonModule_Click);
 			}
-			AddButton("Opcje").Click += delegate { new FormSettings().ShowDialog(this); };
+			AddButton("Opcje").Click += new EventHandler(buttonOptions_Click);
+		}
+
+		private void buttonModule_Click(object sender, EventArgs e)
+		{
+			Module.Select((string)((Button)sender).Tag);
+		}
+
+		private void buttonOptions_Click(object sender, EventArgs e)
+		{
+			new FormSettings().ShowDialog(this);
 		}
 
 		private Button AddButton(string text)
