@@ -222,10 +222,7 @@ namespace PelviRel
 
 		private void GridRowHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
-			List<DataGridViewCell> cells = new List<DataGridViewCell>();
-			foreach (DataGridViewCell cell in mGrid.Rows[e.RowIndex].Cells)
-				cells.Add(cell);
-			SelectCells(mSelRows, cells);
+			SelectCells(mSelRows, mGrid.Rows[e.RowIndex].Cells);
 		}
 
 		private void GridColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
@@ -241,7 +238,7 @@ namespace PelviRel
 		}
 
 		// Zaznaczenie kolumny lub wiersza; z Ctrl dodanie do zaznaczenia, jeżeli można zaznaczyć kilka
-		private void SelectCells(bool many, IEnumerable<DataGridViewCell> cells)
+		private void SelectCells(bool many, System.Collections.IEnumerable cells)
 		{
 			if (!many || ModifierKeys != Keys.Control)
 				mGrid.ClearSelection();
@@ -288,25 +285,27 @@ namespace PelviRel
 	public class DataViewRowSort : IComparer<DataViewRow>
 	{
 		private Dictionary<DataViewRow, int> mOrder = new Dictionary<DataViewRow, int>();
-		private int mColumn;
-		private SortType mType;
+		private List<object> mKeys = new List<object>();
 		private bool mDown;
 
+		// Klucze liczone raz na wiersz, przed sortowaniem
 		public DataViewRowSort(List<DataViewRow> rows, int column, SortType type, bool down)
 		{
 			for (int i = 0; i < rows.Count; i++)
+			{
 				mOrder[rows[i]] = i;
-			mColumn = column;
-			mType = type;
+				mKeys.Add(ControlDataView.GetSortKey(rows[i], column, type));
+			}
 			mDown = down;
 		}
 
 		public int Compare(DataViewRow x, DataViewRow y)
 		{
-			int comp = Comparer<object>.Default.Compare(ControlDataView.GetSortKey(x, mColumn, mType), ControlDataView.GetSortKey(y, mColumn, mType));
+			int first = mOrder[x], second = mOrder[y];
+			int comp = Comparer<object>.Default.Compare(mKeys[first], mKeys[second]);
 			if (comp != 0)
 				return mDown ? -comp : comp;
-			return mOrder[x].CompareTo(mOrder[y]);
+			return first.CompareTo(second);
 		}
 	}
 }

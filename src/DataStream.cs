@@ -55,7 +55,7 @@ namespace PelviRel
 				string text = line.Trim();
 				if (text == "}")
 				{
-					if (mGroups.Count > 1) mGroups.RemoveAt(mGroups.Count - 1);
+					EndGroup();
 					continue;
 				}
 				List<string> tokens = Split(text);
