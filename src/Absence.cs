@@ -5,7 +5,7 @@ namespace PelviRel
 {
 	public class Absence : SqlBase
 	{
-		public enum Base { Name = 0, Code, Norm, Work, Group };
+		public enum Base { Name = 0, Code, Norm, Work, Group, LeaveDays };
 
 		private static string mTable = "Absences";
 		private static string[] mFields = new string[] { "Name", "Code", "Presence", "[Work]", "[Group]", "LeaveDays" };
@@ -52,6 +52,9 @@ namespace PelviRel
 				break;
 			case Base.Group:
 				mData[(int)Base.Group] = mGroup;
+				break;
+			case Base.LeaveDays:
+				mData[(int)Base.LeaveDays] = Helper.ToBool (mLeaveDays);
 				break;
 			}
 		}

@@ -69,7 +69,7 @@ namespace PelviRel
 			Clear ();
 			mEmployee = employee;
 			mEmployee.mCards.Add (this);
-			Update (Card.Base.Employee);
+			Update ();
 		}
 
 		public void Free ()
@@ -121,7 +121,9 @@ namespace PelviRel
 
 		public static void Select()
 		{
-			if (!SqlBase.Select(mTable, mFields, "Employee=" + Employee.mLoged.mId)) return;
+			if (!SqlBase.Select(mTable, mFields)) return;
+			foreach (Card card in mList)
+				card.Clear();
 			mList.Clear();
 			while (SqlBase.Read())
 			{
@@ -130,11 +132,12 @@ namespace PelviRel
 				card.mNumber = SqlBase.GetLong(1);
 				card.mVirtualNumber = SqlBase.GetString(2);
 				card.mType = SqlBase.GetByte(3);
-				card.mEmployee = Employee.mLoged;
+				card.mEmployee = Employee.Get(SqlBase.GetInt(4));
 				card.mLastDateTime = SqlBase.GetDateTime(5);
 				card.mLastEvent = (Event.Type)SqlBase.GetByte(6);
 				card.mUseCount = SqlBase.GetInt(7);
-				card.mEmployee.mCards.Add (card);
+				if (card.mEmployee != null)
+					card.mEmployee.mCards.Add (card);
 				card.SetBase(card.SetData());
 				mList.Add(card);
 			}

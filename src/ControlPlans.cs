@@ -241,7 +241,10 @@ namespace PelviRel
         {
             int cnt = 0;
             foreach (DataViewRow row in this.cDataView.mRows)
-                if (((Plan)row.mTag).mDays[day].mType == Day.Type.Work) cnt++;
+            {
+                Day d = ((Plan)row.mTag).mDays[day];
+                if (d.mType == Day.Type.Work || (d.mType == Day.Type.ShiftWork && !d.mShiftWorkFree)) cnt++;
+            }
             if (cnt == 0) return "";
             return cnt.ToString();
         }

@@ -76,7 +76,7 @@ namespace PelviRel
 			if(type == Day.Type.ShiftWork)
 			{
 				Period last = mPeriods.Count > 0 ? mPeriods[mPeriods.Count - 1] : null;
-				ShiftWork shift = last != null ? ShiftWork.GetWork(mDay, mPeriods[0].GetDateTime(), last.IsExit() ? last.Exit : last.Entry) : ShiftWork.mList[1];
+				ShiftWork shift = last != null ? ShiftWork.GetWork(mDay, mPeriods[0].GetDateTime(), last.IsExit() ? last.Exit : last.Entry) : ShiftWork.mList[ShiftWork.mList.Count > 1 ? 1 : 0];
 				mDayFrom = mDay.GetDate().AddMinutes(shift.mFrom);
 				mDayTo = mDay.GetDate().AddMinutes(shift.mTo);
 			}

@@ -151,7 +151,7 @@ namespace PelviRel
 
             mReport.Clear();
 
-            int convert = (from.DayOfWeek!=0) ? (1-(int)from.DayOfWeek) : 0;
+            int convert = (from.DayOfWeek!=0) ? (1-(int)from.DayOfWeek) : -6;
             System.DateTime date = from.AddDays(convert), date1, date2;
             date1 = date2 = date;
             

@@ -102,12 +102,12 @@ namespace PelviRel {
 
 		private void StartDownload()
 		{
-			labelUrl.Text = "http://updates.example/updates/" + mFile;
+			labelUrl.Text = "https://updates.example/updates/" + mFile;
 
 			mWebClient = new WebClient();
 			mWebClient.DownloadFileCompleted += new AsyncCompletedEventHandler(DownloadFileCompleted);
 			mWebClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(DownloadProgressChanged);
-			mWebClient.DownloadFileAsync(new Uri("http://updates.example/updates/" + mFile), Utility.mUpdate);
+			mWebClient.DownloadFileAsync(new Uri("https://updates.example/updates/" + mFile), Utility.mUpdate);
 		}
 
 		private void DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)

@@ -231,7 +231,7 @@ namespace PelviRel
 				}
 				else
 				{
-					if(p.IsOk() && (p.mEntry.mDateTime.Day < p.mExit.mDateTime.Day) && ((day + 1) < employee.mReport.Count))
+					if(p.IsOk() && (p.mEntry.mDateTime.Date < p.mExit.mDateTime.Date) && ((day + 1) < employee.mReport.Count))
 					{
 						DayReport dr = employee.mReport[day + 1];
 
@@ -239,6 +239,7 @@ namespace PelviRel
 						{
 							dr.mPeriods.Add(p);
 							periodLast = p;
+							dayLast = day + 1;
 							continue;
 						}
 					}

@@ -52,6 +52,7 @@ namespace PelviRel
 			if(mId == 0)
 			{
 				Insert(mTable, mFields, SetData());
+				Helper.SetUpdated(ref mUpdated);
 				return;
 			}
 			else

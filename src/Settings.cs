@@ -236,7 +236,7 @@ namespace PelviRel
 							mList.Add(new ShiftWork(from, to + 1440));
 							
 							if(mList.Count > 0)
-								mList.Insert(0, new ShiftWork(from - 1440, mList[0].mFrom));
+								mList.Insert(0, new ShiftWork(from - 1440, to));
 						}
 					}
 				}
@@ -263,7 +263,7 @@ namespace PelviRel
 				}
 			}
 			
-			return (shift != null)? shift : mList[1];
+			return (shift != null)? shift : mList[mList.Count > 1 ? 1 : 0];
 		}
 
 		public static TimeSpan GetDuration(DateTime from, DateTime to, DateTime shiftFrom, DateTime shiftTo)

@@ -37,6 +37,20 @@ namespace PelviRel.Tests
 				Employee employee = SignIn("tajne");
 				Assert.Contains("[Kowalski Jan]", form.Text);
 				Assert.Same(employee, Employee.mLoged);
+
+				// karty wszystkich pracowników: własna, cudza i wolna
+				Row nowak = new Row("Employees", new string[] { "Name", "Surname", "Exempt" }, "Anna", "Nowak", "0");
+				string[] fields = { "Number", "VirtualNumber", "Employee" };
+				new Row("Cards", fields, "1", "001", employee.mId.ToString());
+				new Row("Cards", fields, "2", "002", nowak.mId.ToString());
+				new Row("Cards", fields, "3", "003", null);
+				Employee.mList.Clear();
+				Employee.Select();
+				Card.Select();
+				Assert.Equal("001", Employee.Get(employee.mId).GetCard());
+				Assert.Equal("002", Employee.Get(nowak.mId).GetCard());
+				Assert.True(Card.Exist(2));
+				Assert.Equal("003", Card.GetFree()[0].VirtualNumber);
 				form.Text = Settings.mName;
 				Employee.mLoged = null;
 				Assert.False(employee.Login("zle"));

@@ -68,7 +68,7 @@ namespace PelviRel.Tests
 		{
 			TestSetup.NewBase();
 			Absence.mList.Clear();
-			Absence first = new Absence { mName = "Urlop", mCode = "U", mNorm = true };
+			Absence first = new Absence { mName = "Urlop", mCode = "U", mNorm = true, mLeaveDays = true };
 			first.Insert();
 			Absence.mList.Clear();
 			Absence.Select();
@@ -87,7 +87,7 @@ namespace PelviRel.Tests
 			Assert.Equal("UW", read.mCode);
 			Assert.True(read.mNorm);
 			Assert.False(read.mWork);
-			Assert.False(read.mLeaveDays);
+			Assert.True(read.mLeaveDays);
 		}
 
 		[Fact]

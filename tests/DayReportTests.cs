@@ -92,6 +92,30 @@ namespace PelviRel.Tests
 			Assert.Equal("8:00", sum.GetNight());
 			Assert.Equal("-6:35", sum.GetBalance());
 			Assert.Equal(fri.mBalance, sum.mBalance);
+
+			// from a Sunday: the week's balance counts from its Monday; a night period moved to Monday keeps its chained periods there
+			emp = new Employee { mId = 8 };
+			plan = new Plan(emp, 2025, 2);
+			plan.mDays[27].Decode(Precise);	// Fri 28.02.2025
+			plan.Update();
+			plan = new Plan(emp, 2025, 3);
+			plan.mDays[2].Decode(Precise);	// Mon 3.03.2025
+			plan.Update();
+			foreach(string s in new[] { "2025-02-28 08:00 E", "2025-02-28 17:00 X", "2025-03-02 23:00 E", "2025-03-03 09:00 B", "2025-03-03 10:00 E", "2025-03-03 16:00 X" })
+			{
+				DateTime time = DateTime.Parse(s.Substring(0, 16));
+				Event e = new Event { mDateTime = time, mDateTimeOriginal = time, mEmployeeId = 8 };
+				e.mType = e.mTypeOriginal = s[17] == 'E' ? Event.Type.Entry : s[17] == 'X' ? Event.Type.Exit : Event.Type.ExitBusiness;
+				e.Insert();
+			}
+			emp = new Employee { mId = 8 };
+			from = new DateTime(2025, 3, 2);
+			to = new DateTime(2025, 3, 3, 23, 59, 59);
+			Event.Select(from, to.AddDays(1));
+			emp.MakeReport(from, to);
+			Assert.Equal(2, emp.mReport.Count);
+			Assert.Equal(H(1), emp.mReport[0].mBalanceWeek);
+			Assert.Equal(3, emp.mReport[1].mPeriods.Count);
 		}
 
 		[Fact]
@@ -219,6 +243,14 @@ namespace PelviRel.Tests
 			Assert.Equal(H(8), r.mNight);
 			Assert.Equal(H(8), r.mNorm);
 			Assert.Equal(H(0), R(emp, D(3, "SFNN")).mNorm);
+
+			// the night shift listed first; a single shift that the period misses
+			ShiftWork.Set("1320:360|360:840|840:1320");
+			Assert.Equal(new DateTime(2026, 3, 3, 6, 0, 0), R(emp, D(3, "SNN"), "E6:00", "X14:00").mDayFrom);
+			ShiftWork.Set("360:840");
+			Assert.Equal(new DateTime(2026, 3, 3, 6, 0, 0), R(emp, D(3, "SNN"), "E20:00", "X22:00").mDayFrom);
+			Assert.Equal(new DateTime(2026, 3, 3, 6, 0, 0), R(emp, D(3, "SNN")).mDayFrom);
+			ShiftWork.Set("360:840|840:1320|1320:360");
 
 			DateTime f = new DateTime(2026, 3, 3, 8, 0, 0), t = f.AddHours(8);
 			Assert.Equal(0, r.GetType(f.AddHours(-1), t.AddHours(1), f, t));

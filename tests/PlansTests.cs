@@ -32,6 +32,7 @@ namespace PelviRel.Tests
 			plan.mDays[0].Decode("N1E0NN");
 			plan.mDays[1].Decode("P1E03C01E0NN");
 			plan.mDays[2].Decode("A" + absence.mId.ToString("X3") + "1E0");
+			plan.mDays[3].Decode("SNN");
 			plan.Update();
 			Employee.mLoged = new Employee { mId = employee.mId, mName = "Jan", mSurname = "Nowak" };
 			new FormMain();
@@ -52,12 +53,12 @@ namespace PelviRel.Tests
 			Assert.Equal(35, grid.Columns.Count);
 			Assert.Equal(2, grid.Rows.Count);
 			DataGridViewCellCollection cells = grid.Rows[0].Cells;
-			Assert.Equal(new object[] { "Nowak\nJan", "2\n16:00", "1", "28", "8:00", "8:00\n16:00\n8:00", "UW", "" },
+			Assert.Equal(new object[] { "Nowak\nJan", "2\n16:00", "1", "27", "8:00", "8:00\n16:00\n8:00", "UW", "Zm" },
 				cells.Cast<DataGridViewCell>().Take(8).Select(cell => cell.Value));
 			Assert.Equal(Color.White, cells[5].Style.BackColor);
 			Assert.Equal(Color.FromArgb(255, 210, 210), cells[6].Style.BackColor);
 			cells = grid.Rows[1].Cells;
-			Assert.Equal(new object[] { "Liczba\npracujących", "1", "1", "" }, new[] { 0, 4, 5, 6 }.Select(i => cells[i].Value));
+			Assert.Equal(new object[] { "Liczba\npracujących", "1", "1", "", "1" }, new[] { 0, 4, 5, 6, 7 }.Select(i => cells[i].Value));
 		}
 	}
 }
