@@ -52,12 +52,18 @@ namespace PelviRel.Tests
 			plan.mDays[5].Decode(Precise);
 			plan.mDays[6].Decode("SNN");
 			plan.Update();
-			foreach(string s in new[] { "3 E8:00", "3 X17:00", "5 E8:20", "5 X12:00", "5 E12:30", "5 X18:00", "7 E22:00", "8 X6:00" })
+			plan = new Plan(new Employee { mId = 8 }, 2025, 3);
+			plan.mDays[6].Decode(Precise);	// Fri 7.03.2025
+			plan.mDays[9].Decode(Precise);	// Mon 10.03.2025
+			plan.Update();
+			// "employee day event", events as in Events(), business exits only for employee 8
+			foreach(string s in new[] { "7 3 E8:00", "7 3 X17:00", "7 5 E8:20", "7 5 X12:00", "7 5 E12:30", "7 5 X18:00", "7 7 E22:00", "7 8 X6:00",
+				"8 7 E8:00", "8 7 X17:00", "8 9 E23:00", "8 10 B9:00", "8 10 E10:00", "8 10 X16:00" })
 			{
 				string[] t = s.Split(' ', ':');
-				DateTime time = new DateTime(2025, 3, int.Parse(t[0]), int.Parse(t[1].Substring(1)), int.Parse(t[2]), 0);
-				Event e = new Event { mDateTime = time, mDateTimeOriginal = time, mEmployeeId = 7 };
-				e.mType = e.mTypeOriginal = t[1][0] == 'E' ? Event.Type.Entry : Event.Type.Exit;
+				DateTime time = new DateTime(2025, 3, int.Parse(t[1]), int.Parse(t[2].Substring(1)), int.Parse(t[3]), 0);
+				Event e = new Event { mDateTime = time, mDateTimeOriginal = time, mEmployeeId = int.Parse(t[0]) };
+				e.mType = e.mTypeOriginal = t[2][0] == 'E' ? Event.Type.Entry : t[2][0] == 'X' ? Event.Type.Exit : Event.Type.ExitBusiness;
 				e.Insert();
 			}
 
@@ -95,22 +101,8 @@ namespace PelviRel.Tests
 
 			// from a Sunday: the week's balance counts from its Monday; a night period moved to Monday keeps its chained periods there
 			emp = new Employee { mId = 8 };
-			plan = new Plan(emp, 2025, 2);
-			plan.mDays[27].Decode(Precise);	// Fri 28.02.2025
-			plan.Update();
-			plan = new Plan(emp, 2025, 3);
-			plan.mDays[2].Decode(Precise);	// Mon 3.03.2025
-			plan.Update();
-			foreach(string s in new[] { "2025-02-28 08:00 E", "2025-02-28 17:00 X", "2025-03-02 23:00 E", "2025-03-03 09:00 B", "2025-03-03 10:00 E", "2025-03-03 16:00 X" })
-			{
-				DateTime time = DateTime.Parse(s.Substring(0, 16));
-				Event e = new Event { mDateTime = time, mDateTimeOriginal = time, mEmployeeId = 8 };
-				e.mType = e.mTypeOriginal = s[17] == 'E' ? Event.Type.Entry : s[17] == 'X' ? Event.Type.Exit : Event.Type.ExitBusiness;
-				e.Insert();
-			}
-			emp = new Employee { mId = 8 };
-			from = new DateTime(2025, 3, 2);
-			to = new DateTime(2025, 3, 3, 23, 59, 59);
+			from = new DateTime(2025, 3, 9);
+			to = new DateTime(2025, 3, 10, 23, 59, 59);
 			Event.Select(from, to.AddDays(1));
 			emp.MakeReport(from, to);
 			Assert.Equal(2, emp.mReport.Count);
