@@ -81,7 +81,7 @@ namespace PelviRel
 				mDayTo = mDay.GetDate().AddMinutes(shift.mTo);
 			}
 
-			DateTime night = mDay.GetDate().AddMinutes(Settings.mNightForm - 24 * 60);
+			DateTime night = mDay.GetDate().AddMinutes(Settings.mNightFrom - 24 * 60);
 			foreach(Period p in mPeriods)
 			{
 				p.Reset();
@@ -167,7 +167,7 @@ namespace PelviRel
 		// praca w oknie nocnym zaczynającym się o night
 		private static TimeSpan GetNight(DateTime from, DateTime to, DateTime night)
 		{
-			DateTime end = night.AddMinutes(Settings.mNightTo - Settings.mNightForm);
+			DateTime end = night.AddMinutes(Settings.mNightTo - Settings.mNightFrom);
 			if(from < night)
 				from = night;
 			if(to > end)

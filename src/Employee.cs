@@ -197,7 +197,7 @@ namespace PelviRel
 
             mSummary = new Report();
             DayReport.mLast = null;
-            DayReport.mPlanEquivalent = plan.mEquiavlentTime;
+            DayReport.mPlanEquivalent = plan.mEquivalentTime;
             
             foreach (DayReport daily in mReport)
             {

@@ -27,12 +27,12 @@ namespace PelviRel {
 
 		#region Form
 
-		private void FormUser_Load(object sender, EventArgs e)
+		private void FormSettings_Load(object sender, EventArgs e)
 		{
 			FormData.Get(this);
 		}
 
-		private void FormUser_KeyDown(object sender, KeyEventArgs e)
+		private void FormSettings_KeyDown(object sender, KeyEventArgs e)
 		{
 			switch (e.KeyCode) {
 				case Keys.Escape: Close(); break;
@@ -40,7 +40,7 @@ namespace PelviRel {
 			}
 		}
 
-		private void FormUser_FormClosing(object sender, FormClosingEventArgs e)
+		private void FormSettings_FormClosing(object sender, FormClosingEventArgs e)
 		{			
 			FormData.Set(this);
 		}
@@ -187,9 +187,9 @@ namespace PelviRel {
 			this.Name = "FormSettings";
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Opcje";
-			this.FormClosing += new FormClosingEventHandler(this.FormUser_FormClosing);
-			this.Load += new EventHandler(this.FormUser_Load);
-			this.KeyDown += new KeyEventHandler(this.FormUser_KeyDown);
+			this.FormClosing += new FormClosingEventHandler(this.FormSettings_FormClosing);
+			this.Load += new EventHandler(this.FormSettings_Load);
+			this.KeyDown += new KeyEventHandler(this.FormSettings_KeyDown);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -11,7 +11,7 @@ namespace PelviRel {
 		#region Controls
 		private ProgressBar progressBar;
 		private Button buttonDownloadAbord;
-		private Label labeDownloadinglnfo;
+		private Label labelDownloadingInfo;
 		private Panel panelDownloading;
 		private Panel panelNewVersion;
 		private Label labelNewVersionQuestion;
@@ -45,7 +45,7 @@ namespace PelviRel {
 			mVersion = version;
 			mFile = "View Expert " + mVersion + " update.exe";
 			labelNewVersionInfo.Text += "View Expert " + mVersion;
-			labeDownloadinglnfo.Text += "View Expert " + mVersion;
+			labelDownloadingInfo.Text += "View Expert " + mVersion;
 			labelInstallationInfo.Text = "View Expert " + mVersion + " został pobrany poprawnie.";
 		}
 		#endregion
@@ -177,7 +177,7 @@ namespace PelviRel {
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(FormUpdate));
 			this.progressBar = new ProgressBar();
 			this.buttonDownloadAbord = new Button();
-			this.labeDownloadinglnfo = new Label();
+			this.labelDownloadingInfo = new Label();
 			this.panelDownloading = new Panel();
 			this.labelUrl = new LinkLabel();
 			this.panelNewVersion = new Panel();
@@ -216,19 +216,19 @@ namespace PelviRel {
 			this.buttonDownloadAbord.UseVisualStyleBackColor = true;
 			this.buttonDownloadAbord.Click += new EventHandler(this.buttonDownloadAbord_Click);
 			// 
-			// labeDownloadinglnfo
+			// labelDownloadingInfo
 			// 
-			this.labeDownloadinglnfo.AutoSize = true;
-			this.labeDownloadinglnfo.Location = new Point(12, 14);
-			this.labeDownloadinglnfo.Name = "labeDownloadinglnfo";
-			this.labeDownloadinglnfo.Size = new Size(89, 13);
-			this.labeDownloadinglnfo.TabIndex = 2;
-			this.labeDownloadinglnfo.Text = "Trwa pobieranie: ";
+			this.labelDownloadingInfo.AutoSize = true;
+			this.labelDownloadingInfo.Location = new Point(12, 14);
+			this.labelDownloadingInfo.Name = "labelDownloadingInfo";
+			this.labelDownloadingInfo.Size = new Size(89, 13);
+			this.labelDownloadingInfo.TabIndex = 2;
+			this.labelDownloadingInfo.Text = "Trwa pobieranie: ";
 			// 
 			// panelDownloading
 			// 
 			this.panelDownloading.Controls.Add(this.labelUrl);
-			this.panelDownloading.Controls.Add(this.labeDownloadinglnfo);
+			this.panelDownloading.Controls.Add(this.labelDownloadingInfo);
 			this.panelDownloading.Controls.Add(this.buttonDownloadAbord);
 			this.panelDownloading.Controls.Add(this.progressBar);
 			this.panelDownloading.Location = new Point(0, 0);

@@ -53,7 +53,7 @@ namespace PelviRel
 			case "PauseMax": Settings.mPauseMax = Helper.ParseInt(value, Settings.mPauseMax); break;
 			case "BusinessMax": Settings.mBusinessMax = Helper.ParseInt(value, Settings.mBusinessMax); break;
 			case "WorkMax": Settings.mWorkMax = Helper.ParseInt(value, Settings.mWorkMax); break;
-			case "NightFrom": Settings.mNightForm = Helper.ParseInt(value, Settings.mNightForm); break;
+			case "NightFrom": Settings.mNightFrom = Helper.ParseInt(value, Settings.mNightFrom); break;
 			case "NightTo": Settings.mNightTo = Helper.ParseInt(value, Settings.mNightTo); break;
 			case "TimeFormat": Settings.mTimeFormat = Helper.ParseInt(value, Settings.mTimeFormat); break;
 			case "WorkingInAbsence": Settings.mWorkingInAbsence = ToBool(value, Settings.mWorkingInAbsence); break;

@@ -15,7 +15,7 @@ namespace PelviRel
 		public int mYear = 0;
 		public bool mEquivalent = false;
 		public string mEquivalentData = "";
-		public TimeSpan mEquiavlentTime = new TimeSpan(0, 0, 0);
+		public TimeSpan mEquivalentTime = new TimeSpan(0, 0, 0);
 
 		public Plan()
 		{			
@@ -158,7 +158,7 @@ namespace PelviRel
 			if(hours != 0)
 			{
 				mEquivalent = true;
-				mEquiavlentTime = new TimeSpan(hours, 0, 0);
+				mEquivalentTime = new TimeSpan(hours, 0, 0);
 				CodeEquivalent();
 			}
 			else
@@ -172,12 +172,12 @@ namespace PelviRel
 		
 		public string GetEquivalent()
 		{
-			return Helper.ToTimeSpan(mEquiavlentTime);
+			return Helper.ToTimeSpan(mEquivalentTime);
 		}
 		
 		public void CodeEquivalent()
 		{
-			mEquivalentData = "T" + ((int) mEquiavlentTime.TotalMinutes).ToString("D5");
+			mEquivalentData = "T" + ((int) mEquivalentTime.TotalMinutes).ToString("D5");
 		}
 
 		public void DecodeEquivalent(string equivalent)
@@ -191,7 +191,7 @@ namespace PelviRel
 			if(mEquivalentData[0] == 'T')
 			{
 				int min = int.Parse(mEquivalentData.Substring(1, 5));
-				mEquiavlentTime = new TimeSpan(min / 60, min % 60, 0);
+				mEquivalentTime = new TimeSpan(min / 60, min % 60, 0);
 			}
 		}
 

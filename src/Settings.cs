@@ -19,7 +19,7 @@ namespace PelviRel
 		public static string mBaseExpert = "Expert";
 		public static string mBaseExpertPhoto = "ExpertPhoto";
 		public static string mUserLoged = "";
-		public static int mNightForm = 1320;
+		public static int mNightFrom = 1320;
 		public static int mNightTo = 1800;
 		public static int mWorkMax = 1320;
 		public static int mBusinessMax = 480;

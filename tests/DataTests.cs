@@ -106,7 +106,7 @@ namespace PelviRel.Tests
 			Assert.Equal(plan.mId, read.mId);
 			Assert.Equal("P1E03C01E0B03CR01E", read.mDays[27].mDayCode);
 			Assert.Equal(Day.Type.Free, read.mDays[26].mType);
-			Assert.Equal(new TimeSpan(10, 0, 0), read.mEquiavlentTime);
+			Assert.Equal(new TimeSpan(10, 0, 0), read.mEquivalentTime);
 			Assert.Equal(0, jan.GetPlan(2026, 3).mId);
 		}
 
