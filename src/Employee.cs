@@ -39,7 +39,7 @@ namespace PelviRel
                 //Tabela Name mFields[]
                 case 0: mData[0] = mName; break;
                 case 1: mData[1] = mSurname; break;
-                case 2: mData[2] = mNumber.ToString(); break;
+                case 2: mData[2] = mNumber; break;
                 case 3: mData[3] = mOffice; break;
                 case 4: mData[4] = mExtraHour.ToString(); break;
                 case 5: mData[5] = mPause.ToString(); break;
@@ -223,8 +223,7 @@ namespace PelviRel
 
             mLoged = this;
 
-            FormMain form = Settings.mFormMain;
-            form.Text += " - [" + FullName + "]";
+            Settings.mFormMain.Text += " - [" + FullName + "]";
 
             return true;
         }

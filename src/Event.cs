@@ -305,8 +305,7 @@ namespace PelviRel
 
         public static Event GetLastExit(List<Event> list)
         {
-	        int size = list.Count-1;
-            for (int i = size; i >= 0; i--)
+            for (int i = list.Count-1; i >= 0; i--)
                 if (list[i].mType == Type.Exit)
                     return list[i];
                 

@@ -222,7 +222,7 @@ namespace PelviRel
 			
 			foreach(Period p in list)
 			{
-				day = (int) (p.Date - from).Days;
+				day = (p.Date - from).Days;
 				
 				if(periodLast != null && periodLast.Exit == p.Entry)
 				{
@@ -257,7 +257,7 @@ namespace PelviRel
 		public static List<List<Period>> Assign(Employee employee, DateTime from, DateTime to)
 		{
 			List<List<Period>> list = new List<List<Period>>();
-			int days = (int) (to - from).Days;
+			int days = (to - from).Days;
 
 			for(int i = 0; i <= days; i ++)
 				list.Add(new List<Period>());
@@ -268,7 +268,7 @@ namespace PelviRel
 			
 			foreach(Period p in periods)
 			{
-				int day = (int) (p.Date - from).Days;
+				int day = (p.Date - from).Days;
 				
 				if(periodLast != null && (p.mType == Period.Type.Pause || periodLast.mType == Period.Type.Pause) && periodLast.Exit == p.Entry)
 				{
@@ -299,17 +299,13 @@ namespace PelviRel
 
 		public int Compare(Period x, Period y)
 		{
-			DateTime dt;
-						
 			if(x.IsEntry())
 			{
-				dt = x.Entry;
-				return  dt.CompareTo(y.IsEntry()? y.Entry : y.Exit);
+				return  x.Entry.CompareTo(y.IsEntry()? y.Entry : y.Exit);
 			}
 			else
 			{
-				dt = x.Exit;
-				return  dt.CompareTo(y.IsEntry()? y.Entry : y.Exit);
+				return  x.Exit.CompareTo(y.IsEntry()? y.Entry : y.Exit);
 			}
 		}
 	}
