@@ -89,7 +89,7 @@ namespace PelviRel
 
 		public void AddData(string name, string value) { AddData(name); AddValue(value); }
 		public void AddData(string name, int value) { AddData(name); AddValue(value); }
-		public void AddData(string name, bool value) { AddData(name); AddValue(value ? "1" : "0"); }
+		public void AddData(string name, bool value) { AddData(name); AddValue(Helper.ToBool(value)); }
 		public void AddData(string name, int first, int second) { AddData(name); AddValue(first); AddValue(second); }
 		public void AddValue(string value) { mLast.mValues.Add(value ?? ""); }
 		public void AddValue(int value) { mLast.mValues.Add(value.ToString(CultureInfo.InvariantCulture)); }

@@ -52,8 +52,6 @@ namespace PelviRel
 			if(mId == 0)
 			{
 				Insert(mTable, mFields, SetData());
-				Helper.SetUpdated(ref mUpdated);
-				return;
 			}
 			else
 			{
